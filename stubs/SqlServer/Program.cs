@@ -89,11 +89,13 @@ namespace SqlServerStandIn
                     }
                     writer.Write((byte)0x81);
                     writer.Write((short)reader.FieldCount);
+                    bool[] isInt = new bool[reader.FieldCount];
                     for (int i = 0; i < reader.FieldCount; i++)
                     {
                         writer.Write(0);
                         writer.Write((short)1);
-                        if (reader.GetFieldType(i) == typeof(int))
+                        isInt[i] = reader.GetFieldType(i) == typeof(int);
+                        if (isInt[i])
                         {
                             writer.Write(new byte[] { 0x26, 4 });
                         }
@@ -111,12 +113,11 @@ namespace SqlServerStandIn
                         writer.Write((byte)0xD1);
                         for (int i = 0; i < reader.FieldCount; i++)
                         {
-                            bool isInt = reader.GetFieldType(i) == typeof(int);
                             if (reader.IsDBNull(i))
                             {
-                                writer.Write(isInt ? new byte[] { 0 } : new byte[] { 0xFF, 0xFF });
+                                writer.Write(isInt[i] ? new byte[] { 0 } : new byte[] { 0xFF, 0xFF });
                             }
-                            else if (isInt)
+                            else if (isInt[i])
                             {
                                 writer.Write((byte)4);
                                 writer.Write(reader.GetInt32(i));
