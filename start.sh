@@ -4,7 +4,7 @@
 # 127.0.0.1:9000 behind nginx.
 set -e
 cd "$(dirname "$0")"
-site=$PWD/002_RadTreeViewWithWCF/src
+site=$PWD/RadTreeViewWithWCFWeb
 packages="mono-fastcgi-server4 libmono-system-servicemodel4.0a-cil libmono-system-data-linq4.0-cil mono-mcs nginx-light mariadb-server"
 if ! dpkg -s $packages > /dev/null 2>&1; then
     apt-get update -qq
@@ -21,4 +21,4 @@ pkill nginx || true
 setsid fastcgi-mono-server4 /socket=tcp:127.0.0.1:9000 /applications=/:"$site" > /tmp/fastcgi-mono.log 2>&1 < /dev/null &
 nginx -c "$PWD/nginx.conf"
 until (exec 3<> /dev/tcp/127.0.0.1/1433) 2> /dev/null; do sleep 1; done
-until curl -sf -o /dev/null http://localhost:8080/RadTreeViewWithWCF/Default.aspx; do sleep 1; done
+until curl -sf -o /dev/null http://localhost:8080/Default.aspx; do sleep 1; done

@@ -17,7 +17,7 @@ namespace RadTreeViewWithWCFWeb.Tests
         [Fact]
         public async Task DefaultPageRendersItsForm()
         {
-            HttpResponseMessage response = await this.client.GetAsync("RadTreeViewWithWCF/Default.aspx");
+            HttpResponseMessage response = await this.client.GetAsync("Default.aspx");
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Contains("id=\"form1\"", await response.Content.ReadAsStringAsync());
         }
